@@ -1,4 +1,3 @@
-using SuperTicker.Player.Common;
 using SuperTicker.Player.Common.ViewModel;
 using System.ComponentModel;
 using System.Windows.Controls;

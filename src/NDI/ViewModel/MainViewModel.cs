@@ -175,7 +175,7 @@ namespace SuperTicker.Player.NDI.ViewModel
                 {
                     // A fresh instance gets default settings; one added after another copies that
                     // instance's settings and then gets its own name.
-                    settings = new NdiInstanceSettingsModel(null);
+                    settings = new NdiInstanceSettingsModel();
                 }
                 else
                 {

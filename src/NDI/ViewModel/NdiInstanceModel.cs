@@ -1,7 +1,6 @@
 using MineRia;
 using RMUtility;
 using RMUtility.ViewModel;
-using SuperTicker.Player.Common.Script;
 using SuperTicker.Player.Common.ViewModel;
 using SuperTicker.Player.NDI.Model;
 using System;

@@ -1,7 +1,6 @@
 using MineRia;
 using RMUtility;
 using RMUtility.ViewModel;
-using SuperTicker.Player.Common.Model;
 using SuperTicker.Player.NDI.Model;
 using SuperTicker.Player.Common.ViewModel;
 
