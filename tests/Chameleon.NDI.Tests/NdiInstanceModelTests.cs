@@ -75,5 +75,28 @@ namespace Chameleon.NDI.Tests
                 sharingThePort.Dispose();
             }
         }
+
+        [Fact]
+        public void RunningStreamFollowsANewSourceAndStreamName()
+        {
+            var instance = new NdiInstanceModel(new NdiInstanceSettingsModel(), "CHAM 1.0");
+            try
+            {
+                Assert.True(instance.StartNdi());
+                instance.NdiSettings.Source = "http://localhost:55301/other";
+                WaitForQueue();
+                Assert.Equal("http://localhost:55301/other", instance.Source.Url);
+
+                instance.NdiSettings.StreamName = "Renamed Stream";
+                WaitForQueue();
+                Assert.Equal("Renamed Stream", instance.Caster.Name);
+                Assert.True(instance.IsNdiRunning);
+                Assert.Equal("http://localhost:55301/other", instance.Source.Url);
+            }
+            finally
+            {
+                instance.Dispose();
+            }
+        }
     }
 }

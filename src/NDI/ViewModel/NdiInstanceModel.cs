@@ -22,9 +22,11 @@ namespace SuperTicker.Player.NDI.ViewModel
         public NdiInstanceModel(NdiInstanceSettingsModel settings, string projectFormat) : base(settings, projectFormat)
         {
             // Any settings change queues a check of the source URL and the stream name, rather
-            // than doing it on the thread that raised the change.
+            // than doing it on the thread that raised the change. The snapshot is taken first, so
+            // the checks compare against the change itself.
             this.Settings.PropertyChanged += (s, e) => ModelBase.QueueTask(() =>
             {
+                this.cachedSettings = this.NdiSettings.NdiBackingStore.Clone();
                 CheckSource();
                 CheckCaster();
             });
@@ -64,8 +66,8 @@ namespace SuperTicker.Player.NDI.ViewModel
                 // re-entrant on the same thread, so StopNdi's own lock does not block here.
                 this.StopNdi();
 
-                // This snapshot is what CheckSource and CheckCaster later compare against to
-                // decide whether to reload or restart.
+                // This snapshot, and the one taken at each settings change, is what CheckSource and
+                // CheckCaster compare against to decide whether to reload or restart.
                 this.cachedSettings = this.NdiSettings.NdiBackingStore.Clone();
 
                 this.Source = new WebCaster.API.WebSource();
