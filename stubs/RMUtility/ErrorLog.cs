@@ -14,8 +14,7 @@ namespace RMUtility.ViewModel
         Info = 0x08,
         NetworkDetail = 0x10,
         Status = 0x20,
-        Debug = 0x40,
-        All = 0x7F
+        All = 0x3F
     }
 
     public static class ErrorLog
