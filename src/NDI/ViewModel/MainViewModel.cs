@@ -91,10 +91,9 @@ namespace SuperTicker.Player.NDI.ViewModel
             {
                 if (x.Server.Settings.AutoStartServer)
                 {
-                    // Each start runs in parallel and is ANDed into the shared flag, so any single
-                    // false leaves it false; every start is still attempted because & does not
-                    // short-circuit.
-                    noErrors = x.Server.StartServer() & noErrors;
+                    // Each start runs in parallel and only a failure writes the shared flag, so a
+                    // parallel success cannot overwrite a false; every start is still attempted.
+                    if (!x.Server.StartServer()) noErrors = false;
                 }
             });
 
@@ -104,7 +103,7 @@ namespace SuperTicker.Player.NDI.ViewModel
             {
                 if (x.NdiSettings.AutoCast)
                 {
-                    noErrors = x.StartNdi() & noErrors;
+                    if (!x.StartNdi()) noErrors = false;
                 }
             });
 
