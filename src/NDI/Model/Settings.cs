@@ -31,8 +31,7 @@ namespace SuperTicker.Player.NDI.Model
 
         public static void ReadSettings(System.Action<Settings> a)
         {
-            Settings s = LoadSettings();
-            a(s);
+            a(LoadSettings());
         }
 
 

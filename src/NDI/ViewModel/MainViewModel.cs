@@ -109,11 +109,11 @@ namespace SuperTicker.Player.NDI.ViewModel
 
             if (noErrors)
             {
-                Notification.Notify("Started successfully.", (ToolTipIcon.Info));
+                Notification.Notify("Started successfully.", ToolTipIcon.Info);
             }
             else
             {
-                Notification.Notify("Started with errors.", (ToolTipIcon.Warning));
+                Notification.Notify("Started with errors.", ToolTipIcon.Warning);
             }
             
         }

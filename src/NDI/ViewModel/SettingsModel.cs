@@ -22,8 +22,7 @@ namespace SuperTicker.Player.NDI.ViewModel
 
             foreach (var instance in this.BackingStore.InstanceSettings)
             {
-                NdiInstanceSettingsModel model = new NdiInstanceSettingsModel(instance);
-                instanceSettings.Add(model);
+                instanceSettings.Add(new NdiInstanceSettingsModel(instance));
             }
 
             // Assigning through the property attaches the save handlers and rebuilds the store's
